@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class LoadLevel : MonoBehaviour
+{
+
+    /// <summary>
+    /// Empty hook.
+    /// </summary>
+    void OnEnable()
+    {
+        
+    }
+}
