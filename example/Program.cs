@@ -190,16 +190,19 @@ public static class Program
                 continue;
             var target = word.Length > 1 ? GameObject.Find(word[1]) : null;
             var pointer = new PointerEventData();
+            bool keys = word[0].All(k => "ADWJR-".Contains(k));
             try
             {
-                if (word[0].All(k => "ADWJR-".Contains(k)) && word.Length < 3)
+                if (keys && word.Length < 3)
                 {
                     Input.held = new(word[0].Where(k => k != '-').Select(k => Enum.Parse<KeyCode>(k.ToString())));
                     for (int i = word.Length > 1 ? int.Parse(word[1]) : 1; i > 0; i--)
                         Application.Frame();
                 }
+                else if (keys || word.Length < 2 || !new[] { "click", "down", "up", "exit", "send" }.Contains(word[0]))
+                    Console.WriteLine($"can't read: {line}");
                 else if (target == null)
-                    Console.WriteLine(word.Length > 1 ? $"no active object {word[1]}" : $"can't read: {line}");
+                    Console.WriteLine($"no active object {word[1]}");
                 else if (word[0] == "click")
                     target.GetComponent<Button>().onClick.Invoke();
                 else if (word[0] == "down")
