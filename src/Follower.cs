@@ -72,6 +72,8 @@ public class Follower : MonoBehaviour
 
     public void  endgame()
     {
+        // Update would set the alpha again each frame, and the fade would never end.
+        enabled = false;
         StartCoroutine(fadeout());
     }
 

@@ -3,17 +3,18 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Platform reacts to the player's first contact; each further contact starts another coroutine, so
-/// motion stacks.
+/// Platform reacts to the player's first contact only.
 /// </summary>
 public class breakablePlatform : MonoBehaviour
 {
 	public enum Type {breakable, moveable};
 	public Type Ptype;
+	private bool touched;
   private void OnCollisionEnter2D(Collision2D collision)
   {
-    if(collision.gameObject.tag == "Player")
+    if(collision.gameObject.tag == "Player" && !touched)
     {
+      touched = true;
       if(Ptype==Type.breakable)
       	StartCoroutine(fall());
     	else if(Ptype==Type.moveable)

@@ -4,13 +4,15 @@ using UnityEngine;
 
 public class onetimeplatform : MonoBehaviour
 {
+    private bool touched;
     /// <summary>
-    /// Any player contact starts a vanish; repeated contacts start overlapping coroutines.
+    /// The player's first contact starts a vanish.
     /// </summary>
     private void OnCollisionEnter2D(Collision2D collision)
 	{
-		if(collision.gameObject.tag == "Player")
+		if(collision.gameObject.tag == "Player" && !touched)
 		{
+			touched = true;
 			StartCoroutine(vanish());
 		}
 		
