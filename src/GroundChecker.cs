@@ -8,7 +8,7 @@ public class GroundChecker : MonoBehaviour
 	public void CheckGrounded()
 	{
         // Masks to the Ground layer, and the tag is checked as well.
-        int layerMask = LayerMask.GetMask(new string[] { "Ground" });
+        int layerMask = LayerMask.GetMask("Ground");
 
         RaycastHit2D hit = Physics2D.Raycast(transform.position, Vector3.down, length, layerMask);
 		Debug.DrawRay(transform.position, Vector3.down * length, Color.red);

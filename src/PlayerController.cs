@@ -21,18 +21,17 @@ public class PlayerController : MonoBehaviour
     {
         // Subscribing on enable and unsubscribing on disable keeps the static events from calling
         // a disabled or destroyed player.
-        PlayerInput.onButtonDownHandle += new PlayerInput.onButtonDown(onButtonDown);
-        PlayerInput.onButtonUpHandle += new PlayerInput.onButtonUp(onButtonUp);
-        PlayerInput.onButtonHandle += new PlayerInput.onButton(onButton);
+        PlayerInput.onButtonDownHandle += onButtonDown;
+        PlayerInput.onButtonUpHandle += onButtonUp;
+        PlayerInput.onButtonHandle += onButton;
     }
 
     void OnDisable()
     {
-        // Removing a newly made delegate works because delegate equality compares target and
-        // method.
-        PlayerInput.onButtonDownHandle -= new PlayerInput.onButtonDown(onButtonDown);
-        PlayerInput.onButtonUpHandle -= new PlayerInput.onButtonUp(onButtonUp);
-        PlayerInput.onButtonHandle -= new PlayerInput.onButton(onButton);
+        // Removing by method name works because delegate equality compares target and method.
+        PlayerInput.onButtonDownHandle -= onButtonDown;
+        PlayerInput.onButtonUpHandle -= onButtonUp;
+        PlayerInput.onButtonHandle -= onButton;
     }
 
     void onButtonDown(PlayerInput.InputType it)
@@ -77,7 +76,7 @@ public class PlayerController : MonoBehaviour
         anim = GetComponent<Animator>();
         sr = GetComponent<SpriteRenderer>();
         rb = GetComponent<Rigidbody2D>();
-        mask = LayerMask.GetMask(new string[] { "Ground" });
+        mask = LayerMask.GetMask("Ground");
         // Throws if no Scenemanager-tagged object exists; sc stays null and sounds are skipped.
         try { sc = GameObject.FindGameObjectWithTag("Scenemanager").GetComponent<SceneController>(); }
         catch { sc = null; }
@@ -148,7 +147,6 @@ public class PlayerController : MonoBehaviour
         Vector2 v = rb.velocity; //消除y軸方向速度，保证跳跃的高度一致性
         v.y = 0;
         rb.velocity = v;
-        ;
         // A one-off force in the default mode, so height depends on jumpforce relative to mass.
         rb.AddForce(new Vector2(0, jumpforce));
         anim.SetTrigger("Jump");
