@@ -6,10 +6,10 @@ public class raindrop : MonoBehaviour
     void Start()
     {
         // Each drop removes itself after 3 seconds, keeping the count bounded.
-        Invoke("desotry",3);
+        Invoke("destroy",3);
     }
 
-    void desotry()
+    void destroy()
     {
         Destroy(gameObject);
     }
