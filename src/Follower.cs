@@ -88,11 +88,9 @@ public class Follower : MonoBehaviour
         while(self.color.a>0)
         {
             Color c = self.color;
-            float a = c.a;
             // Alpha drops by half per second, so from full opacity the loop ends after about 2
             // seconds.
-            a -= Time.deltaTime/2;
-            c.a = a;
+            c.a -= Time.deltaTime/2;
             self.color = c;
             player.color = c;
             yield return null;

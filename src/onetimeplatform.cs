@@ -36,11 +36,9 @@ public class onetimeplatform : MonoBehaviour
 		GetComponent<Collider2D>().isTrigger = true;
 		
 		Color c = sp.color;
-		float a = c.a;
-		while(a>0)
+		while(c.a>0)
 		{
-			a -= Time.deltaTime;
-			c.a = a;
+			c.a -= Time.deltaTime;
 			sp.color = c;
 			yield return null;
 		}
